@@ -15,7 +15,7 @@ public class CameraManager : MonoBehaviour {
     public Transform PlayCreateLine;
     public float widthCam;
     public float heightCam;
-    bool isCreateLine;
+    public bool isCreateLine;
     public static float angleCam;
 
     private float shakeAmount;
