@@ -188,4 +188,115 @@ public class GameTests
         Assert.Null(other.GetComponent<tk2dTiledSprite>().spriteName);
         Assert.False(other.GetComponent<connerLevel>().enabled);
     }
+
+    [Fact]
+    public void TapGradesByFramesInTheCorner()
+    {
+        MakeMap(1, 9);
+        string[] grades = { "PERFECT x1", "GREAT x1", "GOOD x1" };
+        int[] gaps = { 39, 38, 34 };
+        for (int i = 0; i < 3; i++)
+        {
+            Run("scene PlayGame", "click song1");
+            Taps(gaps[i]);
+            Assert.Equal(grades[i], PlayerController.instance.txtStatusTap.text);
+            Assert.Equal(i == 0 ? "+1" : "", PlayerController.instance.txtIGem.text);
+        }
+    }
+
+    [Fact]
+    public void PauseSoundAndRate()
+    {
+        MakeMap(1, 9);
+        Play(1, 1);
+        Run("wait 20", "click pause");
+        AudioSource song = SongManager.instance.GetComponent<AudioSource>();
+        Vector3 paused = PlayerController.instance.transform.position;
+        Run("wait 30");
+        Assert.Equal(paused, PlayerController.instance.transform.position);
+        Assert.False(song.isPlaying);
+        Run("click resume", "wait 10");
+        Assert.True(PlayerController.instance.transform.position.y > paused.y);
+        Assert.True(song.isPlaying);
+
+        Run("scene PlayGame", "wait 1", "click volume");
+        console.GetStringBuilder().Clear();
+        Run("click volume");
+        Assert.Contains("SFXManager plays click", console.ToString());
+        Run("click volume", "click rate");
+        Assert.Equal("icon_volume_X", GameManager.instance.sprVolume.spriteName);
+        Assert.Contains("OpenURL " + GameManager.urlRate, console.ToString());
+        console.GetStringBuilder().Clear();
+        Run("click song1", "tap", "wait 60");
+        Assert.DoesNotContain("plays", console.ToString());
+    }
+
+    [Fact]
+    public void GemDialogAndVideo()
+    {
+        PlayerPrefs.SetInt(DataManager.KEYGEM, 12);
+        Run("wait 26", "click addgem");
+        GameManager gm = GameManager.instance;
+        Assert.Equal("12", gm.txtAddGem.text);
+        Run("click off");
+        Assert.False(gm.ADDGEM.activeSelf);
+        Run("click addgem", "click adsgem");
+        Assert.True(gm.CONNECT.activeSelf);
+        Assert.Equal(12, PlayerPrefs.GetInt(DataManager.KEYGEM));
+        Run("click offconnect");
+        Assert.False(gm.CONNECT.activeSelf);
+
+        ADS.instance.isVideoLoaded = true;
+        Run("click addgem", "click adsgem");
+        Assert.False(gm.CONNECT.activeSelf);
+        Assert.Equal(32, PlayerPrefs.GetInt(DataManager.KEYGEM));
+        Assert.Equal("32", LoadOnGameManager.instance.txtGem.text);
+    }
+
+    [Fact]
+    public void BallChooserStepsAndDressesTheBall()
+    {
+        MakeMap(1, 9);
+        Run("scene PlayGame", "wait 1", "click ballnext", "click ballnext");
+        ChangePlay change = GameManager.instance.GAMEMENU.GetComponent<ChangePlay>();
+        Assert.Equal("ball2", change.sprChange.spriteName);
+        Assert.False(change.buttonNext.activeSelf || change.sprR.gameObject.activeSelf);
+        Quaternion spin = change.sprChange.transform.rotation;
+        Run("wait 1");
+        Assert.NotEqual(spin, change.sprChange.transform.rotation);
+        Run("click ballback", "click ballback");
+        Assert.Equal("ball0", change.sprChange.spriteName);
+        Assert.False(change.buttonBack.activeSelf || change.sprL.gameObject.activeSelf);
+        Assert.True(change.buttonNext.activeSelf && change.sprR.gameObject.activeSelf);
+
+        Run("click ballnext", "scene PlayGame", "wait 1");
+        Assert.Equal("ball1", GameManager.instance.GAMEMENU.GetComponent<ChangePlay>().sprChange.spriteName);
+        Run("click song1");
+        Assert.Equal("ball1", PlayerController.instance.plRos.GetComponent<tk2dSprite>().spriteName);
+    }
+
+    [Fact]
+    public void LockedSongIsBoughtWithGems()
+    {
+        MakeMap(3, 6);
+        PlayerPrefs.SetInt(DataManager.KEYGEM, 10);
+        Run("scene PlayGame", "wait 1", "click song3");
+        GameManager gm = GameManager.instance;
+        Assert.True(gm.ADDGEM.activeSelf);
+        Assert.False(GameManager.isStartGame);
+
+        PlayerPrefs.SetInt(DataManager.KEYGEM, 50);
+        Run("click off", "click song3");
+        Assert.True(GameManager.isStartGame);
+        Assert.Equal(20, PlayerPrefs.GetInt(DataManager.KEYGEM));
+        Assert.Equal("20", LoadOnGameManager.instance.txtGem.text);
+        Assert.Equal("", LoadOnGameManager.instance.listInfoSong[2].txtPrice.text);
+
+        // The last song: no next after it.
+        Taps(Even(6));
+        Run("wait 400");
+        Assert.True(gm.ENDGAME.activeSelf);
+        Assert.False(gm.ButtonNext.activeSelf);
+        Assert.Equal(1, PlayerPrefs.GetInt(DataManager.KEYLOCK + 3));
+    }
 }
