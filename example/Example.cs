@@ -81,7 +81,12 @@ public static class Example
         map.name = "Map" + id;
         Host.Prefab(map);
         Host.Resource("Map/" + id, map);
-        Console.WriteLine("saved Map/" + id + ": " + map.transform.childCount + " pieces, countNote " + map.GetComponent<MapManager>().countNote);
+        Console.WriteLine("saved Map/" + id + Pieces(map));
+    }
+
+    static string Pieces(GameObject map)
+    {
+        return ": " + map.transform.childCount + " pieces, countNote " + map.GetComponent<MapManager>().countNote;
     }
 
     static void Show()
@@ -101,7 +106,7 @@ public static class Example
             if (go.GetComponent<PlayerController>() != null || go.GetComponent<PlayCreateLine>() != null || go.GetComponent<CameraManager>() != null)
                 Console.WriteLine("  " + path + " at " + go.transform.position);
             if (go.GetComponent<MapManager>() != null)
-                Console.WriteLine("  " + path + ": " + go.transform.childCount + " pieces, countNote " + go.GetComponent<MapManager>().countNote);
+                Console.WriteLine("  " + path + Pieces(go));
         }
     }
 

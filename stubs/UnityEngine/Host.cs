@@ -26,7 +26,7 @@ namespace UnityEngine
         internal static int frameCount;
         internal static string nextScene;
         internal static Dictionary<string, Action> scenes = new Dictionary<string, Action>();
-        static Dictionary<string, MethodInfo> methods = new Dictionary<string, MethodInfo>();
+        static Dictionary<(Type, string), MethodInfo> methods = new Dictionary<(Type, string), MethodInfo>();
 
         public static void Scene(string name, Action build)
         {
@@ -87,15 +87,18 @@ namespace UnityEngine
             {
                 if (t.dead)
                     continue;
-                if (t.owner.destroyed || t.rate <= 0)
+                if (t.owner.destroyed)
+                {
+                    timers.Remove(t);
+                    continue;
+                }
+                if (t.rate <= 0)
                     timers.Remove(t);
                 else
                 {
                     t.due = Time.now + t.rate;
                     t.frame = frameCount;
                 }
-                if (t.owner.destroyed)
-                    continue;
                 if (t.routine != null)
                     Step(t.owner, t.routine);
                 else
@@ -165,7 +168,7 @@ namespace UnityEngine
 
         static MethodInfo Find(object target, string method)
         {
-            string key = target.GetType().FullName + "." + method;
+            (Type, string) key = (target.GetType(), method);
             MethodInfo info;
             if (!methods.TryGetValue(key, out info))
                 methods[key] = info = target.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
