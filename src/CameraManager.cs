@@ -92,6 +92,8 @@ public class CameraManager : MonoBehaviour {
     {
         // Each frame will be of a different magnitude ranging from zero to shakeAmt.
         shakeAmount = amt;
+        // Record the position the camera is at before shaking it. We'll need this to move back to it when the shake ends.
+        oldPos = transform.position;
 
         // Repeat the DoShake function every 0.01 seconds.
         InvokeRepeating("DoShake", 0, 0.01f);
@@ -102,9 +104,6 @@ public class CameraManager : MonoBehaviour {
 
     void DoShake()
     {
-        // Record the position the camera is at before shaking it. We'll need this to move back to it when the shake ends.
-        oldPos = transform.position;
-
         // As long as the camera has some shake left in it.
         if (shakeAmount > 0)
         {
@@ -131,8 +130,6 @@ public class CameraManager : MonoBehaviour {
     void StopShake()
     {
         CancelInvoke("DoShake");
-        // Time.deltaTime is a small factor, so this moves only a small step toward oldPos rather
-        // than restoring it.
-        transform.localPosition = Vector3.Lerp(transform.position, oldPos, Time.deltaTime);
+        transform.localPosition = oldPos;
     }
 }

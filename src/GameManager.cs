@@ -116,6 +116,7 @@ public class GameManager : MonoBehaviour
         int gem = DataManager.instance.getData(DataManager.KEYGEM) + iGem;
         DataManager.instance.setData(DataManager.KEYGEM, gem);
         LoadOnGameManager.instance.updateGemData();
+        iGeming = 0;
         StartCoroutine(countAddGem(iGem));
         SFXManager.instance.ClipEndGame();
         getInfoSongNext();
@@ -134,9 +135,8 @@ public class GameManager : MonoBehaviour
     }
 
     /// <summary>
-    /// Counts the shown gem total up by one every 0.01 seconds, restarting itself until iGeming
-    /// reaches iGem. iGeming is zeroed only in Start, so a later end screen counts on from the
-    /// previous value.
+    /// Counts the shown gem total up from zero by one every 0.01 seconds, restarting itself until
+    /// iGeming reaches iGem.
     /// </summary>
     IEnumerator countAddGem(int iGem)
     {

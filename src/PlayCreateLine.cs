@@ -81,9 +81,9 @@ public class PlayCreateLine : MonoBehaviour
                 isTapRunGame = true;
             }
             // Turns the digit character into its value, e.g. '3' - '0' = 3. One character is used
-            // per tap. A tap past the end of the string throws IndexOutOfRangeException, and codes
-            // outside 0-5 spawn nothing but still use up a tap.
-            switch (strLineSong[countTap] - '0') //)switch của chuỗi range A-Z int, nên phải trừ '0'
+            // per tap. A tap past the end of the string and codes outside 0-5 spawn nothing but still
+            // use up a tap.
+            switch (countTap < strLineSong.Length ? strLineSong[countTap] - '0' : -1) //)switch của chuỗi range A-Z int, nên phải trừ '0'
             {
                 case 0: //Spawn start line
                     SpawnOutLine();

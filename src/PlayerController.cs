@@ -182,9 +182,9 @@ public class PlayerController : MonoBehaviour
                 }
             }
 
-            // Needs one character per tap. A tap past the end of strLineSong throws
-            // IndexOutOfRangeException, and non-digit characters do nothing.
-            switch (strLineSong[countTap] - '0')
+            // One character per tap. A tap past the end of strLineSong and non-digit characters do
+            // nothing.
+            switch (countTap < strLineSong.Length ? strLineSong[countTap] - '0' : -1)
             {
                 case 0: break;
                 case 1: angleRosMove += 45; break;

@@ -33,14 +33,14 @@ public class SongManager : MonoBehaviour
     /// <param name="id">id of song</param>
     public void LoadsongMap(int id)
     {
-        // With the volume off no clip is loaded, so SongPlay keeps whatever clip was loaded last.
+        // The clip is loaded even with the volume off, so it is ready when the volume comes back on.
         if (isVolumeOn)
         {
             aSource.pitch = 1f;
             aSource.Stop();
             aSource.volume = 1f;
-            SongPlay = Resources.Load("Songs/" + id) as AudioClip;
         }
+        SongPlay = Resources.Load("Songs/" + id) as AudioClip;
     }
 
     public void PlaySong()

@@ -101,6 +101,10 @@ public class GameTests
         Assert.Equal(1, ends);
         Assert.Equal(2, narrow);
         Assert.Equal(25, ((GameObject)Resources.Load("Map/1")).transform.childCount);
+        // A tap past the end of the line string spawns nothing.
+        Run("tap");
+        Assert.Equal(25, map.childCount);
+        Assert.DoesNotContain("Exception", console.ToString());
     }
 
     [Fact]
@@ -127,8 +131,12 @@ public class GameTests
     {
         MakeMap(1, 9);
         Play(1, 4);
-        Run("wait 60", "tap", "wait 300");
+        Run("wait 60", "tap", "wait 80");
+        Vector3 camera = CameraManager.instance.transform.position;
+        Run("wait 220");
         GameManager gm = GameManager.instance;
+        // The death shake ends where it began.
+        Assert.Equal(camera, CameraManager.instance.transform.position);
         Assert.True(GameManager.isLose);
         Assert.False(SongManager.instance.GetComponent<AudioSource>().isPlaying);
         Assert.True(gm.ENDGAME.activeSelf);
@@ -151,8 +159,11 @@ public class GameTests
         Run("wait 400", "click replay");
         Assert.False(GameManager.instance.ENDGAME.activeSelf);
         Taps(Even(9));
-        Run("wait 400");
-        Assert.True(GameManager.instance.ENDGAME.activeSelf);
+        for (int i = 0; i < 400 && !GameManager.instance.ENDGAME.activeSelf; i++)
+            Run("wait 1");
+        // The second end screen counts its gems up from zero again.
+        Run("wait 1");
+        Assert.Equal("+1", GameManager.instance.txtEndGem.text);
 
         Run("click next");
         Assert.Equal("Map2(Clone)", SpawnMap.MapOnGaming.name);
@@ -202,6 +213,11 @@ public class GameTests
             Assert.Equal(grades[i], PlayerController.instance.txtStatusTap.text);
             Assert.Equal(i == 0 ? "+1" : "", PlayerController.instance.txtIGem.text);
         }
+
+        // Taps past the end of the line string do nothing.
+        Run("scene PlayGame", "click song1");
+        Taps(1, 1, 1, 1, 1, 1, 1, 1, 1, 1);
+        Assert.DoesNotContain("Exception", console.ToString());
     }
 
     [Fact]
