@@ -161,6 +161,7 @@ public class GameTests
         Taps(Even(9));
         for (int i = 0; i < 400 && !GameManager.instance.ENDGAME.activeSelf; i++)
             Run("wait 1");
+        Assert.True(GameManager.instance.ENDGAME.activeSelf);
         // The second end screen counts its gems up from zero again.
         Run("wait 1");
         Assert.Equal("+1", GameManager.instance.txtEndGem.text);
