@@ -79,9 +79,9 @@ public class GameManager : MonoBehaviour
         {
             // Star thresholds are fractions of countNote, e.g. 100 notes: 68+ taps gives 2 stars,
             // 34 to 67 gives 1. A win always gives 3.
-            if (iCountTap > 0.67f * (float)countNote)
+            if (iCountTap > 0.67f * countNote)
                 iStar = 2;
-            else if (iCountTap > 0.33f * (float)countNote)
+            else if (iCountTap > 0.33f * countNote)
                 iStar = 1;
             else
                 iStar = 0;
@@ -101,7 +101,7 @@ public class GameManager : MonoBehaviour
         txtScore.text = string.Empty + score;
         // Fraction of notes tapped, used as the clip width of the end timeline bar; 50 taps of 100
         // notes shows half the bar.
-        float percentTimeLine = (float)iCountTap / (float)countNote;
+        float percentTimeLine = (float)iCountTap / countNote;
         endTimeLine.clipTopRight = new Vector2(percentTimeLine, 1);
     }
 
