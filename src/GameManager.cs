@@ -204,7 +204,7 @@ public class GameManager : MonoBehaviour
         isWin = false;
         isLose = false;
         ENDGAME.SetActive(false);
-        SpawnMap.m2.resetLine();
+        SpawnMap.mapManager.resetLine();
         PlayerController.instance.ResetPlay();
         CameraManager.instance.ResetCam();
         countPer = 0;

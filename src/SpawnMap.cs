@@ -6,7 +6,7 @@ public class SpawnMap : MonoBehaviour
     public static SpawnMap instance = null;
 
     public static GameObject MapOnGaming;
-    public static MapManager m2;
+    public static MapManager mapManager;
     private void Awake()
     {
         if (instance == null)
@@ -23,10 +23,10 @@ public class SpawnMap : MonoBehaviour
         MapOnGaming = null;
         // Needs a prefab at the Resources path "Map/<id>"; a missing one makes Instantiate throw.
         MapOnGaming = (GameObject)Instantiate(Resources.Load("Map/" + id));
-        m2 = MapOnGaming.GetComponent<MapManager>();
+        mapManager = MapOnGaming.GetComponent<MapManager>();
         // The note count is copied before resetLine runs.
-        GameManager.countNote = m2.countNote;
-        m2.resetLine();
+        GameManager.countNote = mapManager.countNote;
+        mapManager.resetLine();
 
     }
 }
