@@ -75,14 +75,14 @@ public class CameraManager : MonoBehaviour {
     {
         // Keeps the camera's own z so following moves it only in x and y.
         target = new Vector3(TF.position.x, TF.position.y, transform.position.z);
-        Vector3 point = transform.position;
-        point.z = target.z;
-        Vector3 point2 = target - point;
+        Vector3 camPos = transform.position;
+        camPos.z = target.z;
+        Vector3 direction = target - camPos;
         // Speed grows with distance, so each frame covers 25 * deltaTime of the gap. At 60 fps
         // that is about 42%, which eases the camera in. At 25 * deltaTime >= 1, around 25 fps or
         // below, it reaches or overshoots the target.
-        interpVelocity = point2.magnitude * 25f;
-        targetPos = transform.position + (point2.normalized * interpVelocity * Time.deltaTime);
+        interpVelocity = direction.magnitude * 25f;
+        targetPos = transform.position + (direction.normalized * interpVelocity * Time.deltaTime);
         // A Lerp factor of 1 returns targetPos exactly, so this is a direct assignment.
         transform.position = Vector3.Lerp(transform.position, targetPos, 1f);
     }
